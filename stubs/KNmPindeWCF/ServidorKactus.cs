@@ -25,8 +25,8 @@ namespace KNmPindeWCF
 
         public static void Main(string[] args)
         {
-            AbrirHost(args[0]);
-            Console.WriteLine("KNmPindeWCF escuchando en net.tcp://127.0.0.1:" + args[0] + "/IKNmPindeWCF");
+            ServiceHost vHost = AbrirHost(args[0]);
+            Console.WriteLine("KNmPindeWCF escuchando en " + vHost.Description.Endpoints[0].Address);
             Thread.Sleep(Timeout.Infinite);
         }
 
@@ -89,13 +89,14 @@ namespace KNmPindeWCF
 
         public int ProgramLogin(object[] pDataIN, out object[] pDataOUT, out string pStError)
         {
-            if (pDataIN == null || pDataIN.Length == 0 || string.IsNullOrEmpty(Convert.ToString(pDataIN[0])))
+            string vUsuario = pDataIN == null || pDataIN.Length == 0 ? null : Convert.ToString(pDataIN[0]);
+            if (string.IsNullOrEmpty(vUsuario))
             {
                 pDataOUT = new object[0];
                 pStError = "Usuario requerido";
                 return 1;
             }
-            g_usuario = Convert.ToString(pDataIN[0]);
+            g_usuario = vUsuario;
             pDataOUT = new object[] { g_usuario };
             pStError = "";
             return 0;
