@@ -61,15 +61,7 @@ namespace KNmPindeBD
             {
                 InicializaServer();
 
-                object vReturnVal = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if ((vReturnVal == null))
-                {
-                    return System.DBNull.Value;
-                }
-                else
-                {
-                    return vReturnVal;
-                }
+                throw new COMException(e.GetType().FullName + Message);
 
 
             }
@@ -555,11 +547,7 @@ namespace KNmPindeBD
             catch (System.TimeoutException e)
             {
                 InicializaServer();
-                object[] pVIn = (object[])(pDataIN);
-                object[] pVOut;
-                int vReturnVal = com.EjecutarSQL(pVIn, out pVOut, out pStError);
-                pDataOUT = pVOut;
-                return vReturnVal;
+                throw new COMException(e.GetType().FullName + "  " + Message);
 
             }
             catch (Exception e)
