@@ -7,7 +7,7 @@ namespace KNmPindeBD
     [ComVisible(true)]
     public interface IKNmPinde
     {
-        void Set_Appserver(String valueA, string valueB);
+        void Set_Appserver(String pStServidor, string pStPuerto);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         //*************** Generic ***********************
         int Generic(object pDataIN, out object pDataOUT);

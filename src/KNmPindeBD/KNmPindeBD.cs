@@ -19,8 +19,8 @@ namespace KNmPindeBD
         private object g_data_out;
         private string g_Txterror;
 
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
 
         //*********************************************
         //****** Llamado al método de Midas ***********
@@ -280,7 +280,7 @@ namespace KNmPindeBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
@@ -558,11 +558,11 @@ namespace KNmPindeBD
 
         }
 
-        public void Set_Appserver(String valueA, string valueB)
+        public void Set_Appserver(String pStServidor, string pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<ServiceReference.IKNmPindeWCF>(valueA, valueB).Channel;
+            g_servidor = pStServidor;
+            g_puerto = pStPuerto;
+            com = new ServiceWrapper<ServiceReference.IKNmPindeWCF>(pStServidor, pStPuerto).Channel;
         }
         private void OnChannelFaulted(Object sender, EventArgs e)
         {

@@ -6,10 +6,10 @@ namespace KactusDiscovery
     {
         private T g_channel;
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string pStServidor, string pStPuerto)
         {
             NetTcpBinding vBinding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress vDireccion = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
+            EndpointAddress vDireccion = new EndpointAddress("net.tcp://" + pStServidor + ":" + pStPuerto + "/" + typeof(T).Name);
             g_channel = new ChannelFactory<T>(vBinding, vDireccion).CreateChannel();
         }
 
