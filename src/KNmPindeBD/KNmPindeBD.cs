@@ -293,9 +293,9 @@ namespace KNmPindeBD
             {
                 g_data_in = p_data_in;
                 object[] vNuevoArreglo = (object[])(p_data_in);
-                object[] pStError;
-                int vReturnVal = com.ProgramLogin(vNuevoArreglo, out pStError, out p_txtError);
-                p_data_out = pStError;
+                object[] vArrDataOUT;
+                int vReturnVal = com.ProgramLogin(vNuevoArreglo, out vArrDataOUT, out p_txtError);
+                p_data_out = vArrDataOUT;
                 return vReturnVal;
             }
             catch (System.ServiceModel.FaultException e)
