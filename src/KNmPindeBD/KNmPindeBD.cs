@@ -142,8 +142,7 @@ namespace KNmPindeBD
 
             try
             {
-                object vReturnVal = com.AS_DataRequest(ProviderName, arreglo);
-                return vReturnVal;
+                return com.AS_DataRequest(ProviderName, arreglo);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -153,8 +152,7 @@ namespace KNmPindeBD
             {
                 InicializaServer();
 
-                object vReturnVal = com.AS_DataRequest(ProviderName, arreglo);
-                return vReturnVal;
+                return com.AS_DataRequest(ProviderName, arreglo);
 
             }
 
@@ -172,8 +170,7 @@ namespace KNmPindeBD
         {
             try
             {
-                object vReturnVal = com.AS_GetProviderNames();
-                return vReturnVal;
+                return com.AS_GetProviderNames();
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -183,8 +180,7 @@ namespace KNmPindeBD
             {
                 InicializaServer();
 
-                object vReturnVal = com.AS_GetProviderNames();
-                return vReturnVal;
+                return com.AS_GetProviderNames();
             }
 
             catch (System.TimeoutException e)
@@ -201,8 +197,7 @@ namespace KNmPindeBD
         {
             try
             {
-                object vReturnVal = com.AS_GetParams(ProviderName, ref OwnerData);
-                return vReturnVal;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -212,8 +207,7 @@ namespace KNmPindeBD
             {
                 InicializaServer();
 
-                object vReturnVal = com.AS_GetParams(ProviderName, ref OwnerData);
-                return vReturnVal;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
 
             }
             catch (System.TimeoutException e)
@@ -230,8 +224,7 @@ namespace KNmPindeBD
         {
             try
             {
-                object vReturnVal = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return vReturnVal;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException e)
             {
@@ -240,8 +233,7 @@ namespace KNmPindeBD
             catch (System.ServiceModel.CommunicationException e)
             {
                 InicializaServer();
-                object vReturnVal = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return vReturnVal;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
 
             catch (System.TimeoutException e)
@@ -368,8 +360,7 @@ namespace KNmPindeBD
             try
             {
 
-                DateTime vReturnVal = com.BuscarFechaServidor();
-                return vReturnVal;
+                return com.BuscarFechaServidor();
 
             }
             catch (System.ServiceModel.FaultException e)
@@ -461,8 +452,7 @@ namespace KNmPindeBD
             {
 
                 object[] vDataIN = (object[])(pDataIN);
-                int vReturnVal = com.GenerarRMT(vDataIN);
-                return vReturnVal;
+                return com.GenerarRMT(vDataIN);
 
 
             }
